@@ -13,20 +13,21 @@ namespace MellaVia.Tests
     /// </summary>
     public static class Database
     {
-        public static string Fresh()
+        public static void Fresh()
         {
             string dir = Path.Combine(Path.GetTempPath(), "mellavia-tests", Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(dir);
             AppDomain.CurrentDomain.SetData("DataDirectory", dir);
-            Create(dir + "bunker.db", "bunkerBD.sql");
-            Create(dir + "user.db", "userBD.sql");
-            return dir;
+            Execute("bunker.db", File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sql", "bunkerBD.sql")));
+            Execute("user.db", File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sql", "userBD.sql")));
         }
 
-        private static void Create(string file, string schema)
+        /// <summary>
+        /// Runs SQL on a database file of the current folder.
+        /// </summary>
+        public static void Execute(string file, string sql)
         {
-            string sql = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sql", schema));
-            using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + file))
+            using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + AppDomain.CurrentDomain.GetData("DataDirectory") + file))
             using (SQLiteCommand command = connection.CreateCommand())
             {
                 connection.Open();
