@@ -187,7 +187,8 @@ namespace iText.Layout.Element
             Sharp.Paragraph paragraph = new Sharp.Paragraph(text ?? string.Empty,
                 font == null ? new Sharp.Font(Sharp.Font.HELVETICA, size) : new Sharp.Font(font.BaseFont, size));
             paragraph.Alignment = (int)(textAlignment ?? TextAlignment.LEFT);
-            if (fixedLeading.HasValue) paragraph.SetLeading(fixedLeading.Value, 0);
+            // A leading under the font size still keeps the lines from running into each other.
+            if (fixedLeading.HasValue) paragraph.SetLeading(Math.Max(fixedLeading.Value, size), 0);
             return paragraph;
         }
     }
