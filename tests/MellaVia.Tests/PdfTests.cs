@@ -58,7 +58,6 @@ namespace MellaVia.Tests
             Assert.Contains("(" + dto.F14QuantitySubjectSalesTax_MDOMGO + ")", text);
             Assert.Equal(File.ReadAllBytes(folder + result.Value), File.ReadAllBytes(copies + result.Value));
 
-            dto.VesselName = "ATLAS";
             dto.F14QuantitySubjectSalesTax_FUELOIL = "4321";
             Assert.Equal("OK", new Pdf().MakePdf(dto, folder, copies).Code);
 
