@@ -75,9 +75,10 @@ namespace Example
 
                 // 5. J13: the PDF and its copy.
                 string pdfPath = ConfigurationManager.AppSettings["PDF_PATH"];
+                string copyPath = ConfigurationManager.AppSettings["PDF_COPY_PATH"];
                 Directory.CreateDirectory(pdfPath);
-                Directory.CreateDirectory(ConfigurationManager.AppSettings["PDF_COPY_PATH"]);
-                CommonDto pdf = new Pdf().MakePdf(utils.MapFromCertificateToDto(changed, "dd/MM/yyyy HH:mm", "dd/MM/yyyy"), pdfPath, ConfigurationManager.AppSettings["PDF_COPY_PATH"]);
+                Directory.CreateDirectory(copyPath);
+                CommonDto pdf = new Pdf().MakePdf(utils.MapFromCertificateToDto(changed, "dd/MM/yyyy HH:mm", "dd/MM/yyyy"), pdfPath, copyPath);
                 Console.WriteLine("5. PDF: " + pdf.Code + " " + pdf.Value);
                 if (pdf.Code != "OK") throw new Exception(pdf.Value);
 
