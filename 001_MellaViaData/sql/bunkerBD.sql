@@ -10,11 +10,11 @@ CREATE TABLE Certificate (
     RequestId INTEGER NOT NULL,
     Seq INTEGER NOT NULL,
     IdVersion INTEGER NOT NULL,
-    VendorRefNo TEXT,
-    VendorShortName TEXT NOT NULL,
+    VendorRefNo TEXT NOT NULL,
+    VendorShortName TEXT,
     BunkerQtys TEXT,
-    PortName TEXT NOT NULL,
-    PortUNCode TEXT,
+    PortName TEXT,
+    PortUNCode TEXT NOT NULL,
     BunkerTypes TEXT,
     BunkerOprQtys TEXT,
     PurchaseStatus TEXT,
@@ -71,7 +71,7 @@ CREATE TABLE Certificate (
     DeliveryDate DATETIME,
     FileNamePdf TEXT,
     ModFields TEXT,
-    PRIMARY KEY (VesselCode, VoyageNo, Seq, PortName, VendorShortName, IdVersion)
+    PRIMARY KEY (VesselCode, VoyageNo, Seq, PortUNCode, VendorRefNo, IdVersion)
 );
 
 CREATE TABLE AuditLog (

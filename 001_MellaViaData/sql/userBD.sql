@@ -16,10 +16,10 @@ CREATE TABLE [Option] (
 );
 
 CREATE TABLE UserOption (
-    Sistema TEXT,
+    Sistema TEXT NOT NULL,
     Login TEXT NOT NULL,
     Opcion TEXT NOT NULL,
-    PRIMARY KEY (Login, Opcion)
+    PRIMARY KEY (Login, Opcion, Sistema)
 );
 
 CREATE TABLE Parameter (

@@ -27,9 +27,8 @@ namespace MellaVia.Data
 
             modelBuilder.Entity<User>().HasKey(c => new { c.Login });
 
-            // The key uses PortName and VendorShortName, whereas lookups and AuditLog match on
-            // PortUNCode and VendorRefNo.
-            modelBuilder.Entity<Certificate>().HasKey(c => new { c.VesselCode , c.VoyageNo, c.Seq, c.PortName, c.VendorShortName, c.IdVersion});
+            // The key uses PortUNCode and VendorRefNo, the fields that lookups and AuditLog match on.
+            modelBuilder.Entity<Certificate>().HasKey(c => new { c.VesselCode , c.VoyageNo, c.Seq, c.PortUNCode, c.VendorRefNo, c.IdVersion});
             // Amounts keep three decimal places, with up to 13 digits before the point.
             modelBuilder.Entity<Certificate>().Property(x => x.AMOUNTMDO).HasPrecision(16, 3);
             modelBuilder.Entity<Certificate>().Property(x => x.AMOUNT).HasPrecision(16, 3);

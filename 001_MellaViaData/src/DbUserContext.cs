@@ -28,9 +28,8 @@ namespace MellaVia.Data
 
             modelBuilder.Entity<Option>().HasKey(c => new { c.Opcion, c.Sistema });
 
-            // One row per login and option; Sistema is not part of the key, so one option code can
-            // appear only once per login.
-            modelBuilder.Entity<UserOption>().HasKey(c => new { c.Login, c.Opcion });
+            // One row per login, option and system, as options are keyed by Opcion and Sistema.
+            modelBuilder.Entity<UserOption>().HasKey(c => new { c.Login, c.Opcion, c.Sistema });
 
             modelBuilder.Entity<Parameter>().HasKey(c => new { c.Tipo, c.Codigo });                       
 

@@ -98,6 +98,22 @@ namespace MellaVia.Tests
             }
         }
 
+        [Fact]
+        public void Certificates_DifferingOnlyInVendorRef_AreReadAndUpdatedApart()
+        {
+            Certificate other = Row("V1", 12, "USLGB", "Chevron", 1, "Draft", DateTime.Today);
+            other.VendorRefNo = "R8";
+            daoCertificate.InsertCertificate(Row("V1", 12, "USLGB", "Chevron", 1, "Draft", DateTime.Today));
+            daoCertificate.InsertCertificate(other);
+            other.CertificateStatus = "Sent";
+            List<string> obs = new List<string>();
+
+            daoCertificate.UpdateCertificate(other, ref obs);
+
+            Assert.Equal(new[] { "R8", "R9" }, daoCertificate.GetCertificates("V1", 12, "", null, null, "", "").Select(c => c.VendorRefNo).OrderBy(r => r));
+            Assert.Equal(new[] { "Sent", "Draft" }, new[] { daoCertificate.GetCertificate("V1", 12, "R8", "USLGB", 1, 1).CertificateStatus, daoCertificate.GetCertificate("V1", 12, "R9", "USLGB", 1, 1).CertificateStatus });
+        }
+
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
@@ -169,8 +185,9 @@ namespace MellaVia.Tests
         [Fact]
         public void UserOptions_ReplacedAndReadBackBySystem()
         {
-            Database.Execute("user.db", "INSERT INTO [Option] VALUES ('CERT', '01', 'Search'), ('CERT', '02', 'Edit'), ('ADMIN', '09', 'Users')");
-            daoUser.InsertOptionsUser(new List<UserOption> { new UserOption { Login = "ana", Sistema = "CERT", Opcion = "01" }, new UserOption { Login = "ana", Sistema = "ADMIN", Opcion = "09" } });
+            Database.Execute("user.db", "INSERT INTO [Option] VALUES ('CERT', '01', 'Search'), ('CERT', '02', 'Edit'), ('ADMIN', '01', 'Users')");
+            daoUser.InsertOptionsUser(new List<UserOption> { new UserOption { Login = "ana", Sistema = "CERT", Opcion = "01" }, new UserOption { Login = "ana", Sistema = "ADMIN", Opcion = "01" } });
+            Assert.Equal(new[] { "01" }, daoUser.GetUserOptions("ana", "ADMIN").Select(o => o.Opcion));
 
             List<Option> options = daoUser.GetOptions("CERT");
             daoUser.RemoveUserOptions("ana");
