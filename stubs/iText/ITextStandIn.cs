@@ -64,6 +64,10 @@ namespace iText.Kernel.Pdf
         public PdfDocument(PdfWriter writer) { Writer = writer; }
 
         internal PdfWriter Writer { get; }
+
+        internal bool Closed { get; set; }
+
+        public bool IsClosed() { return Closed; }
     }
 }
 
@@ -72,9 +76,11 @@ namespace iText.Layout
     public class Document
     {
         private readonly Sharp.Document document = new Sharp.Document(Sharp.PageSize.A4, 36, 36, 36, 36);
+        private readonly PdfDocument pdfDocument;
 
         public Document(PdfDocument pdfDoc)
         {
+            pdfDocument = pdfDoc;
             SharpPdf.PdfWriter.GetInstance(document, pdfDoc.Writer.Stream);
             document.Open();
         }
@@ -88,7 +94,13 @@ namespace iText.Layout
         /// <summary>
         /// Finishes the file and closes it.
         /// </summary>
-        public void Close() { document.Close(); }
+        public void Close()
+        {
+            pdfDocument.Closed = true;
+            document.Close();
+        }
+
+        public PdfDocument GetPdfDocument() { return pdfDocument; }
     }
 }
 

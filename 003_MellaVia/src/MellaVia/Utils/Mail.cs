@@ -15,17 +15,23 @@ namespace MellaVia.Utils
 
         private void SendEmail(string emailTo, string subject, string message, string rutaArchivo)
         {
-            MailMessage mail = new MailMessage(_emailFrom, emailTo, subject, message);
-            mail.IsBodyHtml = true;
-            // Only an exact empty string skips the attachment; both callers pass string.Empty, so
-            // no file is ever attached here. A null path is not string.Empty and would reach the
-            // Attachment constructor.
-            if (rutaArchivo != string.Empty)
-                mail.Attachments.Add(new System.Net.Mail.Attachment(rutaArchivo));
-            _smtpClient.Send(mail);
+            using (_smtpClient)
+            using (MailMessage mail = new MailMessage(_emailFrom, emailTo, subject, message))
+            {
+                mail.IsBodyHtml = true;
+                // Only an exact empty string skips the attachment; both callers pass string.Empty, so
+                // no file is ever attached here. A null path is not string.Empty and would reach the
+                // Attachment constructor.
+                if (rutaArchivo != string.Empty)
+                    mail.Attachments.Add(new System.Net.Mail.Attachment(rutaArchivo));
+                _smtpClient.Send(mail);
+            }
         }
 
-        public void EnvioCorreoPassword(ILog log, User user, List<Parameter> plantillasCorreo,
+        /// <summary>
+        /// Returns false when the mail could not be sent; the reason is logged.
+        /// </summary>
+        public bool EnvioCorreoPassword(ILog log, User user, List<Parameter> plantillasCorreo,
             string password)
         {
             log.Info("Envio Correo");
@@ -49,14 +55,16 @@ namespace MellaVia.Utils
                 body = body.Replace("<pass>", password);
                 string subject = plantillasCorreo.Find(m => m.Codigo == "SubjectPass").Valor;
                 SendEmail(emailTo, subject, body, string.Empty);
+                return true;
             }
             catch (Exception ex)
             {
                 log.Error("error envio -> " + ex.Message);
+                return false;
             }
         }
 
-        public void EnvioCorreoError(ILog log, List<Parameter> plantillas,
+        public bool EnvioCorreoError(ILog log, List<Parameter> plantillas,
             string mensaje)
         {
             log.Info("Envio Correo");
@@ -75,10 +83,12 @@ namespace MellaVia.Utils
                 body = body.Replace("<error>", mensaje);
                 string subject = plantillas.Find(m => m.Codigo == "SubjectError").Valor;
                 SendEmail(emailTo, subject, body, string.Empty);
+                return true;
             }
             catch (Exception ex)
             {
                 log.Error("error envio -> " + ex.Message);
+                return false;
             }
         }
     }

@@ -75,6 +75,7 @@ namespace MellaVia.Utils
                 " " + 
                 certificateDto.DeliveryDate + 
                 ".pdf";
+            Document pdf = null;
             try
             {
                 // The name is checked before anything is written, so a disallowed character leaves
@@ -99,7 +100,7 @@ namespace MellaVia.Utils
                 }
                 // The file is created on disk here. Its content is complete only after pdf.Close()
                 // further down, so nothing may read or copy it before that.
-                Document pdf = new Document(new PdfDocument(new PdfWriter(ruta + nombrePdf)));
+                pdf = new Document(new PdfDocument(new PdfWriter(ruta + nombrePdf)));
                 PdfFont fontTimes = PdfFontFactory.CreateFont(StandardFonts.TIMES_ROMAN);
                 Paragraph parrafo;
                 // The fixed leadings on these title lines are small, so the headings sit tightly
@@ -704,6 +705,11 @@ namespace MellaVia.Utils
             }
             catch (Exception e)
             {
+                // A document that the failure left open is closed, so that its file is released.
+                if (pdf != null && !pdf.GetPdfDocument().IsClosed())
+                {
+                    pdf.Close();
+                }
                 // The path is logged along with the message and the full exception, so a failed
                 // write can be traced to the folder it targeted.
                 Log.Error("Error creando archivo Pdf " + ruta + nombrePdf);
