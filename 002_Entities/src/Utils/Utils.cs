@@ -45,7 +45,7 @@ namespace Entities.Utils
             else
             {
                 certificate.F14QuantitySubjectSalesTax_FUELOIL = certificate.F12TotalofLines_FUELOIL - certificate.F13QuantityBoardArrival_FUELOIL;
-                certificate.AMOUNT = Math.Round(Convert.ToDecimal(Convert.ToDouble(Truncate(certificate.MTDPrice.Value, 2)) * Convert.ToDouble(Truncate(certificate.F14QuantitySubjectSalesTax_FUELOIL.Value, 2)) * Convert.ToDouble(Impuesto)), 3);
+                certificate.AMOUNT = Math.Round(Truncate(certificate.MTDPrice.Value, 2) * Truncate(certificate.F14QuantitySubjectSalesTax_FUELOIL.Value, 2) * Impuesto, 3);
 
             }
 
@@ -57,7 +57,7 @@ namespace Entities.Utils
             else
             {
                 certificate.F14QuantitySubjectSalesTax_MDOMGO = certificate.F12TotalofLines_MDOMGO - certificate.F13QuantityBoardArrival_MDOMGO;
-                certificate.AMOUNTMDO = Math.Round(Convert.ToDecimal(Convert.ToDouble(Truncate(certificate.MTDPriceMDO.Value, 2)) * Convert.ToDouble(Truncate(certificate.F14QuantitySubjectSalesTax_MDOMGO.Value, 2)) * Convert.ToDouble(Impuesto)), 3);
+                certificate.AMOUNTMDO = Math.Round(Truncate(certificate.MTDPriceMDO.Value, 2) * Truncate(certificate.F14QuantitySubjectSalesTax_MDOMGO.Value, 2) * Impuesto, 3);
             }
 
 
