@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Entities.Dtos;
@@ -59,7 +60,7 @@ namespace MellaVia.Tests
             CertificateDto dto = new CertificateDto
             {
                 VesselCode = "V1", VesselName = "ATLAS", VoyageNo = "12", VendorRefNo = "R9", PortUNCode = "USLGB", Seq = "1", IdVersion = "2",
-                ETA = "05/03/2026 08:30", RobArrival_VLSFO = "100,5", LiftedQuantity_MGO = "50", MTDPrice = "650,25",
+                RequestDateLocal = "01/03/2026 09:00", ETA = "05/03/2026 08:30", RobArrival_VLSFO = "100,5", LiftedQuantity_MGO = "50", MTDPrice = "650,25",
                 DeliveryDate = "06/03/2026", RobArrival_VLSFO_M = "Y", LiftedQuantity_MGO_M = "Y", RobArrivalNextPort_MGO_M = "Y", RobArrival_MGO_M = "N"
             };
 
@@ -75,6 +76,7 @@ namespace MellaVia.Tests
             Assert.Equal(new[] { "Y", "N", "N", "Y", "N", "N", "N", "Y" }, new[] {
                 back.RobArrival_VLSFO_M, back.RobArrival_MGO_M, back.LiftedQuantity_VLSFO_M, back.LiftedQuantity_MGO_M,
                 back.RobDepartureBunkerPort_VLSFO_M, back.RobDepartureBunkerPort_MGO_M, back.RobArrivalNextPort_VLSFO_M, back.RobArrivalNextPort_MGO_M });
+            Assert.Equal(new DateTime(2026, 3, 1, 9, 0, 0), utils.MapFromDtoToCertificate(back).RequestDateLocal);
         }
 
         [Fact]

@@ -157,6 +157,7 @@ namespace Entities.Utils
                 VesselCode = certificate.VesselCode,
                 VesselName = certificate.VesselName,
                 VoyageNo = certificate.VoyageNo.ToString(),
+                RequestDateLocal = certificate.RequestDateLocal.HasValue ? certificate.RequestDateLocal.Value.ToString(formatoFecha) : string.Empty,
                 ETA = certificate.ETA.HasValue ? certificate.ETA.Value.ToString(formatoFecha) : string.Empty,
                 ETD = certificate.ETD.HasValue ? certificate.ETD.Value.ToString(formatoFecha) : string.Empty,
                 RequestId = certificate.RequestId.ToString(),
