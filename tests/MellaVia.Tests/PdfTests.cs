@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Entities.Dtos;
 using Entities.Models;
@@ -64,6 +65,30 @@ namespace MellaVia.Tests
             Assert.Contains("(4321)", Text(folder + result.Value));
             Assert.Contains("(4321)", Text(copies + result.Value));
             Assert.Single(Directory.GetFiles(folder));
+        }
+
+        /// <summary>
+        /// Runs in a domain whose config file switches on DEBUG_MODE, with DEBUG_PATH at the copies.
+        /// </summary>
+        private static void MakeInDebugMode()
+        {
+            AppDomain.CurrentDomain.SetData("code", new Pdf().MakePdf(Calculated("Oakland"), (string)AppDomain.CurrentDomain.GetData("folder"), "").Code);
+        }
+
+        [Fact]
+        public void MakePdf_InDebugMode_WritesOnlyToTheDebugFolder()
+        {
+            string config = folder + "debug.config";
+            File.WriteAllText(config, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile)
+                .Replace("\"DEBUG_MODE\" value=\"False\"", "\"DEBUG_MODE\" value=\"True\"").Replace("/tmp/mellavia/debug/", copies));
+            AppDomain domain = AppDomain.CreateDomain("debug", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+            domain.SetData("folder", folder);
+
+            domain.DoCallBack(MakeInDebugMode);
+
+            Assert.Equal("OK", domain.GetData("code"));
+            Assert.Equal(new[] { "CA TAX ATLAS V.12 MGO & VLSFO Oakland MAR 06, 2026.pdf" }, Directory.GetFiles(copies).Select(Path.GetFileName));
+            AppDomain.Unload(domain);
         }
 
         [Fact]

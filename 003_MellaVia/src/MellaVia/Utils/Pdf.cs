@@ -690,9 +690,10 @@ namespace MellaVia.Utils
                 // Closing finishes and releases the file. It must happen before the copy, or the
                 // second folder would get an incomplete or locked file.
                 pdf.Close();
-                // The second copy is only made when a secondary folder is given. It is made from
-                // the finished primary file, so both copies are identical.
-                if (ruta2 != string.Empty)
+                // The second copy is only made when a secondary folder other than the first is
+                // given, so debug mode makes none. It is made from the finished primary file, so
+                // both copies are identical.
+                if (ruta2 != string.Empty && ruta2 != ruta)
                 {
                     File.Copy(ruta + nombrePdf, ruta2 + nombrePdf);
                 }
