@@ -85,10 +85,11 @@ namespace MellaVia.Tests
             domain.SetData("folder", folder);
 
             domain.DoCallBack(MakeInDebugMode);
-
-            Assert.Equal("OK", domain.GetData("code"));
-            Assert.Equal(new[] { "CA TAX ATLAS V.12 MGO & VLSFO Oakland MAR 06, 2026.pdf" }, Directory.GetFiles(copies).Select(Path.GetFileName));
+            object code = domain.GetData("code");
             AppDomain.Unload(domain);
+
+            Assert.Equal("OK", code);
+            Assert.Equal(new[] { "CA TAX ATLAS V.12 MGO & VLSFO Oakland MAR 06, 2026.pdf" }, Directory.GetFiles(copies).Select(Path.GetFileName));
         }
 
         [Fact]
