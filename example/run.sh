@@ -5,6 +5,6 @@ set -e
 cd "$(dirname "$0")/.."
 mkdir -p /tmp/mellavia/example
 rm -f /tmp/mellavia/example/bunker.db /tmp/mellavia/example/user.db
-cat 001_MellaViaData/sql/bunkerBD.sql example/seed.sql | sqlite3 /tmp/mellavia/example/bunker.db
-sqlite3 /tmp/mellavia/example/user.db < 001_MellaViaData/sql/userBD.sql
+cat MellaVia.Data/sql/bunkerBD.sql example/seed.sql | sqlite3 /tmp/mellavia/example/bunker.db
+sqlite3 /tmp/mellavia/example/user.db < MellaVia.Data/sql/userBD.sql
 LANG=es_ES.UTF-8 stubs/standins.sh mono example/bin/Debug/net48/Example.exe "$@"

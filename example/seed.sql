@@ -1,4 +1,4 @@
--- Data that the example needs in bunkerBD, after 001_MellaViaData/sql/bunkerBD.sql: the tax of a
+-- Data that the example needs in bunkerBD, after MellaVia.Data/sql/bunkerBD.sql: the tax of a
 -- port, the mail templates, and the SharePoint site, library and upload folders (the SharePoint
 -- stand-in keeps the site in a local folder; stubs/standins.sh makes its library).
 INSERT INTO Parameter (Tipo, Codigo, Valor) VALUES
