@@ -31,7 +31,7 @@ namespace Example
             {
                 decimal[] tons = args.Select(decimal.Parse).ToArray();
 
-                // 1. J16: the fleet system's records, the first one made into a certificate.
+                // 1. The fleet system's records, the first one made into a certificate.
                 List<ImosCertificateRecord> records = JsonConvert.DeserializeObject<List<ImosCertificateRecord>>(ApiImos.GetFromApi(ConfigurationManager.AppSettings["IMOS_URL"]));
                 ImosCertificateRecord record = records[0];
                 CertificateResultDto row = utils.MapFromImosCertificateToDto(record);
@@ -49,18 +49,18 @@ namespace Example
                     RobDepartureBunkerPort_VLSFO = tons[4], RobDepartureBunkerPort_MGO = tons[5], RobArrivalNextPort_VLSFO = tons[6], RobArrivalNextPort_MGO = tons[7]
                 };
 
-                // 2. J7, J10: the port's tax and lines 10 to 17.
+                // 2. The port's tax and lines 10 to 17.
                 List<Parameter> taxes = dao.GetParameters("Impuesto", "");
                 utils.Calculate(ref certificate, taxes);
                 Console.WriteLine("2. Tax " + string.Join(", ", taxes.Select(t => t.Codigo + " " + t.Valor)) + "; line 14: " + certificate.F14QuantitySubjectSalesTax_FUELOIL + " / " + certificate.F14QuantitySubjectSalesTax_MDOMGO
                     + ", amount " + certificate.AMOUNT + " / " + certificate.AMOUNTMDO);
 
-                // 3. J3, J4: saved as the next version.
+                // 3. Saved as the next version.
                 certificate.IdVersion = dao.GetNextVersionCertificate(certificate.VesselCode, certificate.VoyageNo, certificate.VendorRefNo, certificate.PortUNCode, certificate.Seq);
                 dao.InsertCertificate(certificate);
                 Console.WriteLine("3. Saved version " + certificate.IdVersion);
 
-                // 4. J5, J6: one quantity changed, and the changes kept in the audit log.
+                // 4. One quantity changed, and the changes kept in the audit log.
                 Certificate changed = dao.GetCertificate(certificate.VesselCode, certificate.VoyageNo, certificate.VendorRefNo, certificate.PortUNCode, certificate.Seq, certificate.IdVersion);
                 changed.RobArrivalNextPort_VLSFO -= 10;
                 utils.Calculate(ref changed, taxes);
@@ -73,7 +73,7 @@ namespace Example
                 }).ToList());
                 Console.WriteLine("4. Changes: " + string.Join("; ", obs));
 
-                // 5. J13: the PDF and its copy.
+                // 5. The PDF and its copy.
                 string pdfPath = ConfigurationManager.AppSettings["PDF_PATH"];
                 string copyPath = ConfigurationManager.AppSettings["PDF_COPY_PATH"];
                 Directory.CreateDirectory(pdfPath);
@@ -82,12 +82,12 @@ namespace Example
                 Console.WriteLine("5. PDF: " + pdf.Code + " " + pdf.Value);
                 if (pdf.Code != "OK") throw new Exception(pdf.Value);
 
-                // 6. J15: the PDF uploaded to SharePoint.
+                // 6. The PDF uploaded to SharePoint.
                 obs.Clear();
                 new SharePoint().UploadFilesToSharepoint(Log, dao.GetParameters("SharePoint", ""), ref obs, pdfPath + pdf.Value, "To Pending Signature");
                 Console.WriteLine("6. SharePoint: " + string.Join("; ", obs));
 
-                // 7. J1: the certificates saved.
+                // 7. The certificates saved.
                 Console.WriteLine("7. Certificates:");
                 foreach (CertificateResultDto saved in dao.GetCertificates("", null, "", null, null, "", "").Select(utils.MapFromCertificate))
                 {
@@ -97,7 +97,7 @@ namespace Example
             }
             catch (Exception e)
             {
-                // 8. J14: the error mailed to the configured receiver.
+                // 8. The error mailed to the configured receiver.
                 Console.WriteLine("Error: " + e.Message);
                 new Mail().EnvioCorreoError(Log, dao.GetParameters("Correo", ""), e.Message);
                 return 1;
