@@ -12,7 +12,7 @@ namespace MellaVia.Data
         {
             // Referencing the provider instance makes the build copy EntityFramework.SqlServer
             // into the output, where it would otherwise be missing at runtime.
-            var one = SqlProviderServices.Instance;
+            var ensureDllIsCopied = SqlProviderServices.Instance;
         }
 
         public DbSet<User> User { get; set; }

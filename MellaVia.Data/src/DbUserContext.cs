@@ -11,7 +11,7 @@ namespace MellaVia.Data
             : base("userBD")
         {
             // Forces EntityFramework.SqlServer to be copied to the output, as in DbBunkerContext.
-            var one = SqlProviderServices.Instance;
+            var ensureDllIsCopied = SqlProviderServices.Instance;
         }
 
         public DbSet<User> User { get; set; }
